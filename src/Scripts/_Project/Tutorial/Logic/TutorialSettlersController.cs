@@ -45,7 +45,15 @@ namespace ElleLia.VF.Tutorial.Logic
         private void SettlerWorkplaceChanged(WorkplaceAiManager p_settlerWorkplaceManager)
         {
             p_settlerWorkplaceManager.OnWorkplaceChanged -= SettlerWorkplaceChanged;
-            _ = p_settlerWorkplaceManager.Workplace;
+
+            TutorialSettler settler = _settlersData.FirstOrDefault(x => x.WorkplaceConfig == p_settlerWorkplaceManager.Workplace.Config);
+            if (settler == null)
+            {
+                return;
+            }
+
+            _settlersData.Remove(settler);
+            _selectedSettlers[settler.Dialogue.Actor] = p_settlerWorkplaceManager;
         }
     }
 }
