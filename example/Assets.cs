@@ -42,8 +42,8 @@ namespace ElleLia.VF.Tutorial.Example
         public static CompendiumEntrySO CompendiumEntry(uint p_id, string p_title, string p_text, params ICompendiumElement[] p_elements)
         {
             CompendiumEntrySO entry = Asset<CompendiumEntrySO>($"Compendium_Entry_{p_id}",
-                                                               ("ElementID", new UintID(p_id)),
-                                                               ("_title", Localized($"Compendium_{p_id}_Title", p_title)));
+                ("ElementID", new UintID(p_id)),
+                ("_title", Localized($"Compendium_{p_id}_Title", p_title)));
             entry.Elements.Add(new CompendiumHeaderElement());
             entry.Elements.Add(new CompendiumTextElement().SetField("CurrentLocalizedText", Localized($"Compendium_{p_id}_Text", p_text)));
             entry.Elements.AddRange(p_elements);
@@ -52,15 +52,15 @@ namespace ElleLia.VF.Tutorial.Example
 
         public static TutorialEntrySO TutorialEntry(CompendiumEntrySO p_compendiumEntry, TutorialEntryTriggerSO p_trigger, bool p_pauseGame = true, float p_delayTime = 1f) =>
             Asset<TutorialEntrySO>($"Tutorial_{p_compendiumEntry.name}",
-                                   ("_compendiumEntry", p_compendiumEntry),
-                                   ("_tutorialTrigger", p_trigger),
-                                   ("_pauseGame", p_pauseGame),
-                                   ("_delayTime", p_delayTime));
+                ("_compendiumEntry", p_compendiumEntry),
+                ("_tutorialTrigger", p_trigger),
+                ("_pauseGame", p_pauseGame),
+                ("_delayTime", p_delayTime));
 
         public static TutorialSceneData SceneData(params TutorialSettler[] p_settlers) =>
             new TutorialSceneData().SetField("_notifiactionText", Localized("Notification", "New compendium entry unlocked"))
-                                   .SetField("_notificationIcon", new Sprite())
-                                   .SetField("_settlers", p_settlers)
-                                   .SetField("_saveRef", Asset<SaveContainerElementRefSO>("Tutorial_Save_Ref"));
+                .SetField("_notificationIcon", new Sprite())
+                .SetField("_settlers", p_settlers)
+                .SetField("_saveRef", Asset<SaveContainerElementRefSO>("Tutorial_Save_Ref"));
     }
 }

@@ -68,16 +68,16 @@ namespace ElleLia.VF.Tutorial.Example
 
             _installer = ScriptableObject.CreateInstance<TutorialSceneInstaller>().SetField("_data", p_sceneData);
             _popupScheme = ScriptableObject.CreateInstance<TutorialInformationUIControllerSchemeSO>()
-                                           .SetField("_compendiumOpenSFX", new AK.Wwise.Event("Play_Compendium_Open"))
-                                           .SetField("_closeButtonSFX", new AK.Wwise.Event("Play_Close_Button"))
-                                           .SetField("_pageButtonSFX", new AK.Wwise.Event("Play_Page_Button"))
-                                           .SetField("_panelOpenSFX", new AK.Wwise.Event("Play_Panel_Open"));
+                .SetField("_compendiumOpenSFX", new AK.Wwise.Event("Play_Compendium_Open"))
+                .SetField("_closeButtonSFX", new AK.Wwise.Event("Play_Close_Button"))
+                .SetField("_pageButtonSFX", new AK.Wwise.Event("Play_Page_Button"))
+                .SetField("_panelOpenSFX", new AK.Wwise.Event("Play_Panel_Open"));
             _compendiumScheme = ScriptableObject.CreateInstance<CompendiumUIControllerSchemeSO>()
-                                                .SetField("_sfxCollection", new CompendiumUISFXCollection
-                                                                            {
-                                                                                EntryButtonSFX = new AK.Wwise.Event("Play_Entry_Button"),
-                                                                                ScrollbarButtonSFX = new AK.Wwise.Event("Play_Scrollbar_Button")
-                                                                            });
+                .SetField("_sfxCollection", new CompendiumUISFXCollection
+                {
+                    EntryButtonSFX = new AK.Wwise.Event("Play_Entry_Button"),
+                    ScrollbarButtonSFX = new AK.Wwise.Event("Play_Scrollbar_Button")
+                });
             LoadScene();
         }
 
@@ -123,20 +123,20 @@ namespace ElleLia.VF.Tutorial.Example
             buttons.References["Btn_Compendium"] = UiObject("Btn_Compendium").AddComponent<Button>();
             buttons.References["Activation_Controller"] = UiObject("Activation_Controller").AddComponent<PanelActivationCoroutineController>();
             UiElement tabs = new UiElement("Tabs", () => Prefab<TutorialInformationTabController>("Tab",
-                                                                                               ("_buttonReference", x => x.AddComponent<Button>()),
-                                                                                               ("_nonSelectedFrame", x => Child(x, "Frame").AddComponent<CanvasGroup>()),
-                                                                                               ("_selectedFrame", x => Child(x, "Selected_Frame").AddComponent<CanvasGroup>()),
-                                                                                               ("_label", x => Child(x, "Label").AddComponent<TextMeshProUGUI>())));
+                ("_buttonReference", x => x.AddComponent<Button>()),
+                ("_nonSelectedFrame", x => Child(x, "Frame").AddComponent<CanvasGroup>()),
+                ("_selectedFrame", x => Child(x, "Selected_Frame").AddComponent<CanvasGroup>()),
+                ("_label", x => Child(x, "Label").AddComponent<TextMeshProUGUI>())));
             PanelControllerBaseData popupData = new PanelControllerBaseData(Scene, new[] { new UiElement("Tutorial_Information"), buttons }.Concat(EntryContent()).Append(tabs).ToArray());
             Popup = (TutorialInformationUIController) Ui.AddPanel(_popupScheme.CreatePanelController(ref popupData));
 
             UiElement entries = new UiElement("Entries", () =>
-                                                         {
-                                                             GameObject entry = UiObject("Entry_Button");
-                                                             entry.AddComponent<Button>();
-                                                             Child(entry, "Label").AddComponent<TextMeshProUGUI>();
-                                                             return entry;
-                                                         });
+            {
+                GameObject entry = UiObject("Entry_Button");
+                entry.AddComponent<Button>();
+                Child(entry, "Label").AddComponent<TextMeshProUGUI>();
+                return entry;
+            });
             entries.References["UpNavigationArrow"] = UiObject("UpNavigationArrow").AddComponent<Button>();
             entries.References["DownNavigationArrow"] = UiObject("DownNavigationArrow").AddComponent<Button>();
             entries.References["Scrollbar"] = UiObject("Scrollbar").AddComponent<Scrollbar>();
@@ -165,19 +165,19 @@ namespace ElleLia.VF.Tutorial.Example
 
         /// <summary>The parts that show an entry's content: the content, then the image, text, video and header elements.</summary>
         private static UiElement[] EntryContent() => new[]
-                                                     {
-                                                         new UiElement("Content"),
-                                                         new UiElement("Images", () => Prefab<CompendiumImageElementReferences>("Image",
-                                                                                                                                ("_imageRef", x => x.AddComponent<Image>()),
-                                                                                                                                ("_layoutElement", x => x.AddComponent<LayoutElement>()))),
-                                                         new UiElement("Texts", () => Prefab<CompendiumTextElementReferences>("Text", ("_textRef", x => x.AddComponent<TextMeshProUGUI>()))),
-                                                         new UiElement("Videos", () => Prefab<CompendiumVideoElementReferences>("Video",
-                                                                                                                                ("_rectTransformRef", x => x.transform),
-                                                                                                                                ("_childRectTransformRef", x => Child(x, "Screen").transform),
-                                                                                                                                ("_videoPlayerRef", x => x.AddComponent<VideoPlayer>()),
-                                                                                                                                ("_rawImageRef", x => x.AddComponent<RawImage>()))),
-                                                         new UiElement("Headers", () => Prefab<CompendiumHeaderElementReferences>("Header", ("_headerRef", x => x.AddComponent<TextMeshProUGUI>())))
-                                                     };
+        {
+            new UiElement("Content"),
+            new UiElement("Images", () => Prefab<CompendiumImageElementReferences>("Image",
+                ("_imageRef", x => x.AddComponent<Image>()),
+                ("_layoutElement", x => x.AddComponent<LayoutElement>()))),
+            new UiElement("Texts", () => Prefab<CompendiumTextElementReferences>("Text", ("_textRef", x => x.AddComponent<TextMeshProUGUI>()))),
+            new UiElement("Videos", () => Prefab<CompendiumVideoElementReferences>("Video",
+                ("_rectTransformRef", x => x.transform),
+                ("_childRectTransformRef", x => Child(x, "Screen").transform),
+                ("_videoPlayerRef", x => x.AddComponent<VideoPlayer>()),
+                ("_rawImageRef", x => x.AddComponent<RawImage>()))),
+            new UiElement("Headers", () => Prefab<CompendiumHeaderElementReferences>("Header", ("_headerRef", x => x.AddComponent<TextMeshProUGUI>())))
+        };
 
         private static GameObject Prefab<T>(string p_name, params (string Field, Func<GameObject, object> Reference)[] p_references) where T : MonoBehaviour, new()
         {

@@ -37,8 +37,8 @@ namespace ElleLia.VF.Tutorial.Tests
             Sprite sprite = new Sprite();
             VideoClip clip = new VideoClip { width = 1600, height = 900 };
             CompendiumEntrySO wells = Assets.CompendiumEntry(3, "Wells", "Well text.",
-                                                             new CompendiumImageElement().SetField("CurrentSprite", sprite),
-                                                             new CompendiumVideoElement().SetField("CurrentVideo", clip));
+                new CompendiumImageElement().SetField("CurrentSprite", sprite),
+                new CompendiumVideoElement().SetField("CurrentVideo", clip));
             Start start = new Start(true, null, Assets.TutorialEntry(wells, Assets.Asset<TutorialEntryWorldTriggerSO>("Well_Trigger", ("_triggerName", "Well_Area"))));
             TutorialInformationUIController popup = start.Game.Popup;
 

@@ -113,9 +113,9 @@ namespace ElleLia.VF.Tutorial.Tests
             Start start = new Start();
             Quest quest = new Quest(start.Game.Project.Player);
             TriggerQuestNode node = Assets.Asset<TriggerQuestNode>("Node",
-                                                                   ("_triggerName", "Well_Area"),
-                                                                   ("_localizedTriggerName", Assets.Localized("Well_Area", "the well")),
-                                                                   ("_objective", Assets.Localized("Objective", "Go to {0}")));
+                ("_triggerName", "Well_Area"),
+                ("_localizedTriggerName", Assets.Localized("Well_Area", "the well")),
+                ("_objective", Assets.Localized("Objective", "Go to {0}")));
 
             quest.Enable(node);
             start.Game.EnterTrigger("Campfire_Area");

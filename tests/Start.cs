@@ -28,10 +28,10 @@ namespace ElleLia.VF.Tutorial.Tests
         {
             System.Console.SetOut(Output);
             TutorialEntrySO[] entries = new[]
-                                        {
-                                            Assets.TutorialEntry(Campfire, Assets.Asset<TutorialEntryWorldTriggerSO>("Campfire_Trigger", ("_triggerName", "Campfire_Area"))),
-                                            Assets.TutorialEntry(Houses, Assets.Asset<TutorialEntryConstructionBuiltTriggerSO>("House_Trigger", ("_constructionBlueprint", HouseBlueprint)))
-                                        }.Concat(p_entries).ToArray();
+            {
+                Assets.TutorialEntry(Campfire, Assets.Asset<TutorialEntryWorldTriggerSO>("Campfire_Trigger", ("_triggerName", "Campfire_Area"))),
+                Assets.TutorialEntry(Houses, Assets.Asset<TutorialEntryConstructionBuiltTriggerSO>("House_Trigger", ("_constructionBlueprint", HouseBlueprint)))
+            }.Concat(p_entries).ToArray();
             Game = new Game(Assets.SceneData(p_settlers ?? new TutorialSettler[0]), entries, entries.Select(x => x.CompendiumEntry).ToArray());
             Game.Tutorial.SetCompendiumToggling(p_compendiumToggling);
         }

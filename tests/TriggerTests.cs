@@ -25,9 +25,9 @@ namespace ElleLia.VF.Tutorial.Tests
         {
             TutorialEntrySO map = Assets.TutorialEntry(_map, null);
             _start = new Start(true, null,
-                               Assets.TutorialEntry(_water, Assets.Asset<TutorialEntryInteractionTriggerSO>("Well_Trigger", ("_interactionDefinition", _well))),
-                               Assets.TutorialEntry(_quests, Assets.Asset<TutorialEntrySelectInteractionTriggerSO>("Board_Trigger", ("_interactionDefinition", _board))),
-                               map);
+                Assets.TutorialEntry(_water, Assets.Asset<TutorialEntryInteractionTriggerSO>("Well_Trigger", ("_interactionDefinition", _well))),
+                Assets.TutorialEntry(_quests, Assets.Asset<TutorialEntrySelectInteractionTriggerSO>("Board_Trigger", ("_interactionDefinition", _board))),
+                map);
             _node = Assets.Asset<CompendiumLogicNode>("Map_Node", ("_tutorialEntry", map));
         }
 
