@@ -78,15 +78,9 @@ namespace ElleLia.VF.Notification.Logic
 {
     public class DefaultNotification
     {
-        public DefaultNotification(string p_text, Sprite p_icon)
-        {
-            Text = p_text;
-            Icon = p_icon;
-        }
+        public DefaultNotification(string p_text, Sprite p_icon) => Text = p_text;
 
         public string Text { get; }
-
-        public Sprite Icon { get; }
     }
 
     public interface INotificationSceneManager

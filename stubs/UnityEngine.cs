@@ -162,8 +162,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object p_message) => Console.WriteLine(p_message);
-
         public static void LogError(object p_message) => Console.Error.WriteLine(p_message);
     }
 
