@@ -80,7 +80,7 @@ namespace ElleLia.VF.Tutorial.Tests
         }
 
         [Fact]
-        public void RemovedSettlersAndOtherWorkplacesAreNotRecorded_AnActorWithoutASettlerChangesNothing_AndAConfigRecordsOneSettler()
+        public void RemovedSettlersAndOtherWorkplacesAreNotRecorded_AnActorWithoutASettlerChangesNothing_ASettlerMovedToTheWorkplaceLaterIs_AndAConfigRecordsOneSettler()
         {
             ProductionObjectConfigSO mill = Assets.Asset<ProductionObjectConfigSO>("Mill");
             Start start = new Start(true, new[] { new TutorialSettler { WorkplaceConfig = mill, Dialogue = new DialogueReference { Actor = "Miller" } } });
@@ -98,13 +98,11 @@ namespace ElleLia.VF.Tutorial.Tests
             Assert.Null(removed.Interlocutor.DialogueReference);
             Assert.Null(farmer.Interlocutor.DialogueReference);
 
-            var miller = Settler(start.Game);
             var secondMiller = Settler(start.Game);
-            start.Game.Settlement.AddSettler(miller.Settler);
             start.Game.Settlement.AddSettler(secondMiller.Settler);
-            miller.Workplace.SetWorkplace(new ProductionObject(mill));
+            farmer.Workplace.SetWorkplace(new ProductionObject(mill));
             secondMiller.Workplace.SetWorkplace(new ProductionObject(mill));
-            Assert.Same(miller.Workplace, start.Game.Tutorial.Settlers.SelectedSettlers["Miller"]);
+            Assert.Same(farmer.Workplace, start.Game.Tutorial.Settlers.SelectedSettlers["Miller"]);
         }
 
         [Fact]

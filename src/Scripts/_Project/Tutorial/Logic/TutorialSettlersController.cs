@@ -44,14 +44,13 @@ namespace ElleLia.VF.Tutorial.Logic
 
         private void SettlerWorkplaceChanged(WorkplaceAiManager p_settlerWorkplaceManager)
         {
-            p_settlerWorkplaceManager.OnWorkplaceChanged -= SettlerWorkplaceChanged;
-
             TutorialSettler settler = _settlersData.FirstOrDefault(x => x.WorkplaceConfig == p_settlerWorkplaceManager.Workplace.Config);
             if (settler == null)
             {
                 return;
             }
 
+            p_settlerWorkplaceManager.OnWorkplaceChanged -= SettlerWorkplaceChanged;
             _settlersData.Remove(settler);
             _selectedSettlers[settler.Dialogue.Actor] = p_settlerWorkplaceManager;
         }
