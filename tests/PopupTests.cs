@@ -85,10 +85,12 @@ namespace ElleLia.VF.Tutorial.Tests
         }
 
         [Fact]
-        public void CloseButtonOrEscapeClosesIt_RunningTimeHidingTheCursorAndDroppingTheQueue()
+        public void CloseButtonOrEscapeClosesIt_RunningTimeEvenFromANonPausingTab_HidingTheCursorAndDroppingTheQueue()
         {
             CompendiumEntrySO wells = Assets.CompendiumEntry(3, "Wells", "Well text.");
-            Start start = new Start(true, null, Assets.TutorialEntry(wells, Assets.Asset<TutorialEntryWorldTriggerSO>("Well_Trigger", ("_triggerName", "Well_Area"))));
+            CompendiumEntrySO roads = Assets.CompendiumEntry(4, "Roads", "Road text.");
+            Start start = new Start(true, null, Assets.TutorialEntry(wells, Assets.Asset<TutorialEntryWorldTriggerSO>("Well_Trigger", ("_triggerName", "Well_Area"))),
+                Assets.TutorialEntry(roads, Assets.Asset<TutorialEntryWorldTriggerSO>("Road_Trigger", ("_triggerName", "Road_Area")), false));
             Game game = start.Game;
             game.EnterTrigger("Campfire_Area");
             game.Advance(1.5f);
@@ -109,10 +111,14 @@ namespace ElleLia.VF.Tutorial.Tests
             Assert.Equal(1, start.Count("[Wwise] Play_Close_Button"));
 
             game.EnterTrigger("Well_Area");
+            game.EnterTrigger("Road_Area");
             game.Advance(1.5f);
-            Assert.Equal(new[] { "Wells" }, Start.Shown(game.Popup, 7));
+            Assert.Equal(new[] { "Wells", "Roads" }, Start.Shown(game.Popup, 7));
+            Assert.Equal(0f, Time.timeScale);
+            game.Popup.PanelReferences.PanelElements[7].RuntimeElements[1].GetComponent<TutorialInformationTabController>().ButtonReference.onClick.Invoke();
             game.Popup.PanelReferences.PanelElements[1].GetReference<Button>("Btn_Close").onClick.Invoke();
             Assert.False(game.Popup.IsActive);
+            Assert.Equal(1f, Time.timeScale);
         }
 
         [Fact]

@@ -40,5 +40,6 @@ namespace ElleLia.VF.Tutorial.Presentation
         private TutorialEntrySO _currentEntry;
         private bool _returnToCompendium;
         private bool _isClosedByCloseButton;
+        private bool _isGamePaused;
     }
 }

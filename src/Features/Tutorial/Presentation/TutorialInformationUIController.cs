@@ -85,6 +85,7 @@ namespace ElleLia.VF.Tutorial.Presentation
 
             if (_currentEntry.PauseGame)
             {
+                _isGamePaused = true;
                 _timeManager.SetTimeMode(TimeMode.Paused);
             }
         }
@@ -108,8 +109,9 @@ namespace ElleLia.VF.Tutorial.Presentation
 
             _inputSceneManager.UiInputLayout.ClosePanel.OnPerformed -= InputEscapeHandler;
 
-            if (_currentEntry?.PauseGame ?? false)
+            if (_isGamePaused)
             {
+                _isGamePaused = false;
                 _timeManager.SetTimeMode(TimeMode.Normal);
             }
 
