@@ -9,6 +9,6 @@ namespace ElleLia.VF.Tutorial.Data
     public class CompendiumHeaderElement : ICompendiumElement
     {
         [field: SerializeField] public TextAlignmentOptions HeaderTextAlignmentOption { get; } = TextAlignmentOptions.Left;
-        public LocalizedString CurrentLocalizedText { get; }
+        [field: SerializeField] public LocalizedString CurrentLocalizedText { get; }
     }
 }
