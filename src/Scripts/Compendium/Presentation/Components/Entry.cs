@@ -48,10 +48,10 @@ namespace ElleLia.VF.Tutorial.Presentation
                             textElementReference.TextRef.SetText(txtElement.CurrentLocalizedText.GetLocalizedString());
                             textElementReference.TextRef.alignment = txtElement.TextAlignmentOption;
                             break;
-                        case CompendiumHeaderElement hldr:
+                        case CompendiumHeaderElement headerElement:
                             var headerRef = _headerElement.AddRuntimeElement().GetComponent<CompendiumHeaderElementReferences>();
                             headerRef.HeaderRef.SetText(p_entry.Title.GetLocalizedString());
-                            headerRef.HeaderRef.alignment = hldr.HeaderTextAlignmentOption;
+                            headerRef.HeaderRef.alignment = headerElement.HeaderTextAlignmentOption;
                             break;
                         case CompendiumVideoElement videoElement:
                             var videoElementReferences = _videoElement.AddRuntimeElement().GetComponent<CompendiumVideoElementReferences>();
