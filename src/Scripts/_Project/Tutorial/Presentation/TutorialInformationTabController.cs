@@ -46,12 +46,10 @@ namespace ElleLia.VF.Tutorial.Presentation
 
         public void ToggleTabSelection(TutorialInformationTabController p_tab)
         {
-            bool flag = p_tab == this;
+            _isSelected = p_tab == this;
 
-            _isSelected = flag;
-
-            _nonSelectedFrame.alpha = flag ? 0f : 1f;
-            _selectedFrame.alpha = flag ? 1f : 0f;
+            _nonSelectedFrame.alpha = _isSelected ? 0f : 1f;
+            _selectedFrame.alpha = _isSelected ? 1f : 0f;
         }
     }
 }
