@@ -14,8 +14,7 @@ namespace ElleLia.VF.Dialogues.Logic
 
         protected override void OnInitialize(IObjectContainer p_playerContainer)
         {
-            var level = p_playerContainer.Scene.GetElement<ITutorialSceneManager>(true);
-            _settlersController = level.Settlers;
+            _settlersController = p_playerContainer.Scene.GetElement<ITutorialSceneManager>(true).Settlers;
         }
 
         protected override void OnExecute(IObjectContainer p_playerContainer) => ChangeInterlocutorDialogue();
