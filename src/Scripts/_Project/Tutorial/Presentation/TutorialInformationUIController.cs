@@ -117,9 +117,8 @@ namespace ElleLia.VF.Tutorial.Presentation
 
             if (_returnToCompendium)
             {
-                IUiSceneManager uiSceneManager = SceneContainer.GetElement<IUiSceneManager>(true);
-                PlayerPanelsUIController playerPanels = uiSceneManager.GetPanel<PlayerPanelsUIController>();
-                CompendiumUIController compendium = uiSceneManager.GetPanel<CompendiumUIController>();
+                PlayerPanelsUIController playerPanels = _uiSceneManager.GetPanel<PlayerPanelsUIController>();
+                CompendiumUIController compendium = _uiSceneManager.GetPanel<CompendiumUIController>();
 
                 if (compendium != null && playerPanels != null)
                 {
