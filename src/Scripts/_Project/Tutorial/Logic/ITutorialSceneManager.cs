@@ -30,7 +30,7 @@ namespace ElleLia.VF.Tutorial.Logic
         public TutorialFlags Flags
         { get; }
 
-        public event System.Action<TutorialEntrySO> OnTriggerEntry;
+        public event Action<TutorialEntrySO> OnTriggerEntry;
 
         public void HandlePanelClosure(bool p_isCompendiumOpened);
 

@@ -7,7 +7,7 @@ namespace ElleLia.VF.Tutorial.Logic
 {
     public class TutorialSettlersController
     {
-        private readonly System.Collections.Generic.List<TutorialSettler> _settlersData;
+        private readonly List<TutorialSettler> _settlersData;
 
         private readonly ISettlementAiSceneManager _settlementAiSceneManager;
 
